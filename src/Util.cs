@@ -71,12 +71,14 @@ namespace RegisterSusbHID
 
         public static byte[] GetFileByteArray(string filePath)
         {
-            FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-            byte[] content = new byte[stream.Length];
-            // The file is read in one call, so files over int.MaxValue bytes cannot be handled.
-            stream.Read(content, 0, Convert.ToInt32(stream.Length));
-            stream.Close();
-            return content;
+            using (FileStream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+            {
+                byte[] content = new byte[stream.Length];
+                // The file is read in one call, so files over int.MaxValue bytes cannot be handled.
+                stream.Read(content, 0, Convert.ToInt32(stream.Length));
+                stream.Close();
+                return content;
+            }
         }
 
         /// <summary>
