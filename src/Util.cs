@@ -111,8 +111,8 @@ namespace RegisterSusbHID
 
             // A range whose end is below its start gives a zero or negative count; negative makes
             // the array allocation throw.
-            int total_ip_cound = (range3[1] - range3[0] + 1) * (range4[1] - range4[0] + 1);
-            string[] result = new string[total_ip_cound];
+            int total_ip_count = (range3[1] - range3[0] + 1) * (range4[1] - range4[0] + 1);
+            string[] result = new string[total_ip_count];
 
             int i = 0;
             for (int x = range3[0]; x <= range3[1]; x++)
