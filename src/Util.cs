@@ -129,23 +129,23 @@ namespace RegisterSusbHID
 
         public static void EncodeFileBase64(string inputFile, string outputFile)
         {
-            using (FileStream reader2 = File.Open(inputFile, FileMode.Open, FileAccess.Read))
+            using (FileStream reader = File.Open(inputFile, FileMode.Open, FileAccess.Read))
             {
                 using (StreamWriter writer = new StreamWriter(outputFile, false, Encoding.ASCII))
                 {
                     // With a multiple of 3, every full chunk encodes with no padding, so the
                     // pieces join into one valid Base64 stream.
                     byte[] ibuf = new byte[3 * 1024]; // must be a multiple of 3
-                    int bytes = reader2.Read(ibuf, 0, ibuf.Length);
+                    int bytes = reader.Read(ibuf, 0, ibuf.Length);
                     while (bytes > 0)
                     {
                         writer.Write(Convert.ToBase64String(ibuf, 0, bytes));
-                        bytes = reader2.Read(ibuf, 0, ibuf.Length);
+                        bytes = reader.Read(ibuf, 0, ibuf.Length);
                     }
                     writer.Flush();
                     writer.Close();
                 }
-                reader2.Close();
+                reader.Close();
             }
         }
 
