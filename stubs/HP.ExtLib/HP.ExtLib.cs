@@ -52,7 +52,7 @@ namespace HP.ExtLib.ResourceManager
 
     public static class ExtDeviceInfo
     {
-        // One folder a value under the system's temp folder, with no trailing separator.
+        // One folder per value under the system's temp folder, with no trailing separator.
         public static string GetDirectory(DirectoryPath path)
         {
             return Directory.CreateDirectory(
